@@ -45,7 +45,7 @@ public static class Program {
 		menu.sfbIcon = Texture("facebook", 64, 64);
 		menu.gui = new GUIStyle();
 		menu.textHolder = new GameObject("textHolder");
-		menu.levelButtons = new GameObject("levelButtons").transform;
+		menu.levelButtons = Add<levelSelect>("levelButtons").transform;
 		menu.levelButtons.gameObject.SetActive(false);
 		menu.mainCam = Add<Camera>("Main Camera");
 	}

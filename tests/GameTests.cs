@@ -37,11 +37,47 @@ public class GameTests {
 		return output.ToString();
 	}
 
+	static string Play (string level, params string[] commands){
+		Application.LoadLevel(level);
+		Run("wait 0.04");
+		return Run(commands);
+	}
+
 	[Fact]
 	public void StartUpKeepsCityAndTrafficAndLandsInMainMenu (){
 		Assert.Equal("mainMenu", Application.loadedLevelName);
 		Assert.NotNull(GameObject.Find("city"));
 		Assert.NotNull(GameObject.Find("traffic"));
 		Assert.Null(GameObject.Find("startUp"));
+	}
+
+	[Fact]
+	public void LevelButtonsLoadLevelOneAndUnlockedLevels (){
+		Run("press mainMenu acceptPolicy", "tap 490 620", "tap 420 190");
+		Assert.Equal("mainMenu", Application.loadedLevelName);
+		PlayerPrefs.SetInt("Level 2", 1);
+		Run("tap 420 190");
+		Assert.Equal("Level 2", Application.loadedLevelName);
+		Application.LoadLevel("mainMenu");
+		Run("wait 0.04", "tap 490 620", "tap 190 190");
+		Assert.Equal("Level 1", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void PausePopupLoadsMainMenuOrReloadsTheLevel (){
+		var look = Play("Level 3", "tap 1120 50", "look");
+		Assert.Contains("Label \"PAUSED\"", look);
+		Assert.Contains("Button \"refresh\" at 645,410", look);
+		Assert.DoesNotContain("PAUSED", Run("tap 690 450", "wait 0.02", "look"));
+		Assert.Equal("Level 3", Application.loadedLevelName);
+		Run("tap 1120 50", "tap 570 450");
+		Assert.Equal("mainMenu", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void HitShowsFailPopup (){
+		var look = Play("Level 2", "hit", "look");
+		Assert.Contains("Label \"YOU FAILED!\"", look);
+		Assert.Contains("Button \"skipLevel\"", look);
 	}
 }

@@ -59,6 +59,10 @@ public class DriveScript : MonoBehaviour {
 		// Emission is 12 at 0 rpm, 0 at MaxEngineRPM, and negative above it.
 		exhaustParticle.emissionRate = ((EngineRPM/MaxEngineRPM) * -6 + 6) * 2;
 	}
+
+	public virtual void OnCollisionEnter (){
+		ingame.hittedSomething = true;
+	}
 	
 	/// <summary>
 	/// Shifting up picks the lowest gear that brings the left front wheel's rpm under the maximum.

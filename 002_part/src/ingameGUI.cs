@@ -136,6 +136,9 @@ public class ingameGUI : MonoBehaviour
 			}
 		}
 
+		if(GUI.Button(new Rect(1070,0,100,100),"Pause"))
+			pauze = true;
+
 		// OnGUI runs several times per frame, so oneTimeDisplay limits the failure count and ad to
 		// once per level. With timesFailed going 0, 1, then ad and reset, the video shows on every
 		// third failure.
