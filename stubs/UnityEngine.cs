@@ -30,9 +30,10 @@ namespace UnityEngine {
 			Send("Start", b => !b.started && (b.started = true));
 			foreach (var message in new[] { "Update", "FixedUpdate", "LateUpdate" })
 				Send(message, b => b.started);
-			var due = routines.Where(r => objects.Contains(r.owner.gameObject)).Select(r => (r.owner, r.routine, wait: r.wait - Time.deltaTime)).ToList();
-			routines = due.Where(r => r.wait > 1e-4f).ToList();
-			foreach (var r in due.Where(r => r.wait <= 1e-4f))
+			// Coroutines of removed objects end; a wait is over within 0.1 ms, as 0.02 s steps do not add up exactly.
+			var live = routines.Where(r => objects.Contains(r.owner.gameObject)).Select(r => (r.owner, r.routine, wait: r.wait - Time.deltaTime)).ToList();
+			routines = live.Where(r => r.wait > 1e-4f).ToList();
+			foreach (var r in live.Where(r => r.wait <= 1e-4f))
 				Step(r.owner, r.routine);
 			drawn.Clear();
 			Send("OnGUI", b => b.started);
