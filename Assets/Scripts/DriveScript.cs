@@ -30,7 +30,7 @@ public class DriveScript : MonoBehaviour {
 	
 	// Use this for initialization
     public virtual void Awake (){
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 	}
     public virtual void Start ()
     {
