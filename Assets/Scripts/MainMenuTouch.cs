@@ -79,12 +79,12 @@ public class MainMenuTouch : MonoBehaviour
 			// Start and rate buttons sit 20 units either side of centre 640.
 			if(GUI.Button(new Rect(640-startGameBtn.width-20, 635, startGameBtn.width, startGameBtn.height), startGameBtn, gui))
 			{
-				gameObject.gameObject.SetActive(false);
+				gameObject.SetActive(false);
 				levelButtons.gameObject.SetActive(true);
 			}
 
 			if(GUI.Button(new Rect(660, 635, rateGameBtn.width, rateGameBtn.height), rateGameBtn, gui))
-				Application.OpenURL("market://details?id=" + "com.example.truckdriver3dcity");
+				Application.OpenURL("market://details?id=" + truck3dcityConstants.package_name);
 			
 			// When signed out, a tap only authenticates; the leaderboard needs another tap.
 			if(GUI.Button(new Rect(10, 10, leaderBoardBtn.width, leaderBoardBtn.height), leaderBoardBtn, gui))
